@@ -1,0 +1,128 @@
+using UnityEngine;
+
+/// <summary>
+/// A simpler car controller that also shows distance and cuts drive power when fuel runs out.
+/// </summary>
+public class CarControlScript : MonoBehaviour
+{
+	public GameObject RightWheel;
+	public GameObject LeftWheel;
+	public Vector2 force;
+	public Transform car;
+	public Transform cam;
+	public static float h;
+
+	public float speed;
+	public float totaldistance;
+
+	public GUITexture guibar;
+	/// <summary>
+	/// Static, so this value is shared by every instance and survives scene loads.
+	/// </summary>
+	private static float strpos = 0.12f;
+
+	public static int cuestr;
+
+	public GUIText distance;
+	private string text;
+	public static int dst;
+
+	private Vector3 trigfunction;
+
+	public bool palat;
+
+	public void Start(){
+	int cur_car = PlayerPrefs.GetInt("car_"+GallaryCar.cur_car);
+	int scene_type = PlayerPrefs.GetInt("scene_"+GallaryScene.cur_scene);
+	int currentlevel = PlayerPrefs.GetInt("level_"+GallaryLevel.cur_level);
+
+	//taking center
+   Vector3 center = rigidbody.centerOfMass;
+   	// Lowers the centre of mass by 0.2 units to resist tipping.
+   	center.y	-= 	0.2f;
+   	rigidbody.centerOfMass=center;
+
+}
+
+
+	public void Update()
+	{
+		speed = rigidbody.velocity.x;
+		if (speed < 0)
+		speed = -speed;
+
+		// Distance adds up absolute x-speed over time, shown truncated to whole units.
+		totaldistance += speed * Time.deltaTime;
+				dst = (int)totaldistance;
+				text = dst.ToString();
+				distance.text = "Distance : "+text;
+
+		if (!(strpos < 0.005f) && palat == false) {
+			if (!(speed <= 0)) {
+
+				// Drains 0.000008 per unit of speed each frame. At speed 10 that is 0.00008.
+				strpos -= 0.000008f * speed;
+				cuestr--;
+				guibar.transform.localScale = new Vector3 (strpos, 0.0408f, 0);
+				float dis = guibar.transform.position.x - ( 0.000004f * speed );
+				Vector3 t0 = guibar.transform.position;
+				t0.x = dis;
+				guibar.transform.position = t0;
+
+			}
+        	else {
+				strpos -= 0.000008f * (-speed);
+				cuestr--;
+				guibar.transform.localScale = new Vector3 (strpos, 0.0408f, 0);
+				float dis1 = guibar.transform.position.x - ( 0.000004f * (-speed) );
+				Vector3 t1 = guibar.transform.position;
+				t1.x = dis1;
+				guibar.transform.position = t1;
+				}
+
+		}
+	}
+
+
+
+public void FixedUpdate()
+{
+trigfunction = car.TransformDirection(Vector3.right);
+force.Set (trigfunction.x, trigfunction.y);
+Debug.Log("trigfunction :"+trigfunction.x);
+
+if (trigfunction.x < 0)
+			palat = true;
+if (trigfunction.x > 0)
+			palat = false;
+
+ // Drive and tilt only work while the car is upright and the bar is at least 0.005.
+ if (palat == false && strpos >= 0.005f) {
+
+		h = Input.GetAxisRaw ("Horizontal");
+		JointMotor bike = LeftWheel.hingeJoint.motor;
+		// The motor force is 30 only while a key is held.
+		bike.force = (h == 0) ? 0 : 30;
+		bike.freeSpin = true;
+
+		bike.targetVelocity = -h * 4000;
+		LeftWheel.hingeJoint.useMotor = (h == 0) ? false : true;
+		LeftWheel.hingeJoint.motor = bike;
+
+		RightWheel.hingeJoint.useMotor = (h == 0) ? false : true;
+		RightWheel.hingeJoint.motor = bike;
+
+
+		rigidbody.AddRelativeTorque (0, 0, - h * 3000);
+
+  if (Input.GetButton("Fire1"))
+		{
+			float angle_z = Mathf.DeltaAngle (transform.eulerAngles.z, 0);
+			if (Mathf.Abs (angle_z) > 10)
+				rigidbody.AddTorque (0, 0, angle_z * angle_z * angle_z,ForceMode.VelocityChange);
+		}
+
+}
+ }
+
+}
