@@ -55,6 +55,13 @@ public static class Level
 		return car;
 	}
 
+	/// <summary>A trigger or solid object that the car meets, whose name and tag are the word.</summary>
+	public static Collider Thing(string word)
+	{
+		GameObject thing = new GameObject(word) { tag = word };
+		return thing.AddComponent<Collider>();
+	}
+
 	static T Body<T>() where T : Component, new()
 	{
 		GameObject body = new GameObject("car");

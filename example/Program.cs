@@ -43,10 +43,10 @@ while ((line = Console.ReadLine()) != null)
 			car.transform.eulerAngles = new Vector3(0, 0, float.Parse(step[1]));
 			break;
 		case "enter":
-			Frames(1, () => car.gameObject.SendMessage("OnTriggerEnter", Thing(step[1]), SendMessageOptions.DontRequireReceiver));
+			Frames(1, () => car.gameObject.SendMessage("OnTriggerEnter", Level.Thing(step[1]), SendMessageOptions.DontRequireReceiver));
 			break;
 		case "hit":
-			Frames(1, () => car.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = Thing(step[1]) }, SendMessageOptions.DontRequireReceiver));
+			Frames(1, () => car.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = Level.Thing(step[1]) }, SendMessageOptions.DontRequireReceiver));
 			break;
 		case "click":
 			car.gameObject.SendMessage(step[1]);
@@ -81,13 +81,6 @@ void Frames(int count, Action met = null)
 		car.transform.position.x += car.rigidbody.velocity.x * Time.deltaTime;
 		Engine.Frame(met);
 	}
-}
-
-// A trigger or solid object whose name and tag are the word.
-Collider Thing(string word)
-{
-	GameObject thing = new GameObject(word) { tag = word };
-	return thing.AddComponent<Collider>();
 }
 
 string Show()
