@@ -55,8 +55,15 @@ public static class Level
 		return car;
 	}
 
-	/// <summary>A trigger or solid object that the car meets, whose name and tag are the word.</summary>
-	public static Collider Thing(string word)
+	/// <summary>What the physics reports when the car enters a trigger whose name and tag are the word.</summary>
+	public static void Enter(GameObject car, string word) =>
+		car.SendMessage("OnTriggerEnter", Thing(word), SendMessageOptions.DontRequireReceiver);
+
+	/// <summary>What the physics reports when the car hits a solid object whose name and tag are the word.</summary>
+	public static void Hit(GameObject car, string word) =>
+		car.SendMessage("OnCollisionEnter", new Collision { collider = Thing(word) }, SendMessageOptions.DontRequireReceiver);
+
+	static Collider Thing(string word)
 	{
 		GameObject thing = new GameObject(word) { tag = word };
 		return thing.AddComponent<Collider>();

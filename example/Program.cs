@@ -43,10 +43,10 @@ while ((line = Console.ReadLine()) != null)
 			car.transform.eulerAngles = new Vector3(0, 0, float.Parse(step[1]));
 			break;
 		case "enter":
-			Frames(1, () => car.gameObject.SendMessage("OnTriggerEnter", Level.Thing(step[1]), SendMessageOptions.DontRequireReceiver));
+			Frames(1, () => Level.Enter(car.gameObject, step[1]));
 			break;
 		case "hit":
-			Frames(1, () => car.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = Level.Thing(step[1]) }, SendMessageOptions.DontRequireReceiver));
+			Frames(1, () => Level.Hit(car.gameObject, step[1]));
 			break;
 		case "click":
 			car.gameObject.SendMessage(step[1]);

@@ -34,11 +34,9 @@ public class GameTests
 			Engine.Frame();
 	}
 
-	static void Enter(string word) => Engine.Frame(() =>
-		GameObject.Find("car").SendMessage("OnTriggerEnter", Level.Thing(word)));
+	static void Enter(string word) => Engine.Frame(() => Level.Enter(GameObject.Find("car"), word));
 
-	static void Hit(string word) => Engine.Frame(() =>
-		GameObject.Find("car").SendMessage("OnCollisionEnter", new Collision { collider = Level.Thing(word) }));
+	static void Hit(string word) => Engine.Frame(() => Level.Hit(GameObject.Find("car"), word));
 
 	static void Touch(float x, TouchPhase phase, int frames)
 	{
