@@ -8,6 +8,8 @@ using System.Collections;
 public class CarControl2 : MonoBehaviour
 {
 	private int total_coins = 1000000;
+	// How many of coincounter's coins are in the saved total already.
+	private int saved_coins;
 
 	public Transform car;
 	public Transform ccamera;
@@ -141,11 +143,6 @@ public class CarControl2 : MonoBehaviour
 		if (trigfunction.x > 0)
 			palat = false;
 
-		if (lvlcomplete == true)
-			{
-				h = 0;
-				speed = 0;
-			}
 			Vector3 down = transform.TransformDirection (Vector3.up);
 			// Casts one unit along the car's own up axis. Touching ground while flipped counts as
 			// a crash.
@@ -205,10 +202,18 @@ public class CarControl2 : MonoBehaviour
 							}
 				}
 
+		// After the input, so that a finished car stops even with the throttle held.
+		if (lvlcomplete == true)
+			{
+				h = 0;
+				speed = 0;
+			}
+
 				JointMotor bike = LeftWheel.hingeJoint.motor;
-				// The motor is read back from the left joint each step, so this 0.5 keeps adding
-				// up.
-				bike.force += 0.5f;
+				// The motor is read back from the left joint each step, so its force grows by 0.5 a
+				// step up to 30.
+				if (bike.force < 30)
+					bike.force += 0.5f;
 				bike.freeSpin = false;
 
 				if (vel < 3)
@@ -333,9 +338,11 @@ public class CarControl2 : MonoBehaviour
   			audio.PlayOneShot(Coins_Sound);
 			Destroy(other.gameObject);
 		}
-		else if(other.gameObject.tag == "finish")
+		else if(other.gameObject.tag == "finish" && is_gameover == false)
 		{
 			lvlcomplete = true;
+			// The run is over, so no crash or finish after this starts another end.
+			is_gameover = true;
 			StartCoroutine(LevelComplete());
 
 			timestart = false;
@@ -437,9 +444,10 @@ public class CarControl2 : MonoBehaviour
 			speed = 0;
 			h = 0;
 
-				// Adds this run's coins to the saved total. A missing key starts from 0.
+				// Adds this run's coins not saved yet to the saved total. A missing key starts from 0.
 				total_coins = PlayerPrefs.GetInt("coins");
-				total_coins += coincounter;
+				total_coins += coincounter - saved_coins;
+				saved_coins = coincounter;
 				PlayerPrefs.SetInt("coins",total_coins);
 
 			is_lvlcomplete = true;
@@ -504,7 +512,8 @@ public class CarControl2 : MonoBehaviour
 	{
 		// Adds this run's coins to the saved total, the same way as on completion.
 		total_coins = PlayerPrefs.GetInt("coins");
-		total_coins += coincounter;
+		total_coins += coincounter - saved_coins;
+		saved_coins = coincounter;
 		PlayerPrefs.SetInt("coins",total_coins);
 
 		speed = 0;
@@ -569,7 +578,8 @@ public void resume() {
 
 public void pause() {
 total_coins = PlayerPrefs.GetInt("coins");
-				total_coins += coincounter;
+				total_coins += coincounter - saved_coins;
+				saved_coins = coincounter;
 				PlayerPrefs.SetInt("coins",total_coins);
 
 

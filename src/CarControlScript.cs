@@ -17,9 +17,9 @@ public class CarControlScript : MonoBehaviour
 
 	public GUITexture guibar;
 	/// <summary>
-	/// Static, so this value is shared by every instance and survives scene loads.
+	/// The fuel bar's width, full again for each run.
 	/// </summary>
-	private static float strpos = 0.12f;
+	private float strpos = 0.12f;
 
 	public static int cuestr;
 

@@ -32,6 +32,10 @@ public void Awake()
 
 public void FixedUpdate()
 {
+		// The flags are set anew each step from the fingers held still, so a finger that moves or is
+		// lifted stops the drive, even when its Ended phase falls between two steps.
+		istouchB = false;
+		istouchF = false;
 		if(Input.touchCount > 0)
 		{
 			foreach(Touch touch in Input.touches)
@@ -44,13 +48,6 @@ public void FixedUpdate()
 						istouchF = true;
 					else if(touch.position.x < Screen.width/2)
 						istouchB = true;
-				}
-				else
-				{
-					// Any non-stationary phase clears both flags, so a moving or lifted finger
-					// stops the drive.
-					istouchB = false;
-					istouchF = false;
 				}
 
 

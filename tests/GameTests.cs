@@ -97,6 +97,8 @@ public class GameTests
 		car.transform.eulerAngles = new Vector3(0, 0, 10);
 		Frames(1);
 		Assert.Equal(0, car.rigidbody.torque.z);
+		Frames(100);
+		Assert.Equal(30, Wheel("LeftWheel").motor.force);
 	}
 
 	[Fact]
@@ -117,6 +119,10 @@ public class GameTests
 		Touch(100, TouchPhase.Stationary, 2);
 		Assert.True(CarSpeedControl.istouchB);
 		Assert.Equal(2000, Wheel("LeftWheel").motor.targetVelocity);
+		// Lifted between two steps, so no Ended phase is seen.
+		Input.touches = new Touch[0];
+		Frames(2);
+		Assert.False(CarSpeedControl.istouchB || Wheel("LeftWheel").useMotor);
 
 		Touch(700, TouchPhase.Ended, 1);
 		Assert.Equal("pedal_up", pedal.texture.name);
@@ -220,8 +226,10 @@ public class GameTests
 		Enter("ring");
 		Frames(20);
 		Assert.Null(GameObject.Find("GameO"));
-		Frames(10);
+		Enter("finish");
+		Frames(9);
 		Assert.NotNull(GameObject.Find("GameO"));
+		Assert.Equal(125, PlayerPrefs.GetInt("besttime_0_0"));
 		Assert.Equal(new[] { "5", "00:01", "02:05" }, new[] { Text("lvltotalcoins"), Text("lvlcurrenttime1"), Text("lvlbesttime1") });
 		Assert.Equal(15, PlayerPrefs.GetInt("coins"));
 		Assert.Equal(0, Time.timeScale);
@@ -240,7 +248,8 @@ public class GameTests
 		Enter("finish");
 		Assert.Equal(15, PlayerPrefs.GetInt("coins"));
 		Assert.Equal(new[] { "5", "00:42", "02:05" }, new[] { Text("lvltotalcoins"), Text("lvlcurrenttime1"), Text("lvlbesttime1") });
-		Frames(24);
+		Enter("ring");
+		Frames(23);
 		Assert.Null(GameObject.Find("lvlcompletee"));
 		Frames(2);
 		Assert.NotNull(GameObject.Find("lvlcompletee"));
@@ -248,6 +257,7 @@ public class GameTests
 		Assert.Equal(1, Time.timeScale);
 		Frames(25);
 		Assert.Equal(0, Time.timeScale);
+		Assert.Null(GameObject.Find("GameO"));
 		Assert.Equal(42, PlayerPrefs.GetInt("besttime_0_0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("level1_0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("level2_0"));
@@ -284,6 +294,10 @@ public class GameTests
 		car.gameObject.SendMessage("resume");
 		Assert.Null(GameObject.Find("pausee"));
 		Assert.Equal(1, Time.timeScale);
+		car.gameObject.SendMessage("pause");
+		car.gameObject.SendMessage("resume");
+		Enter("finish");
+		Assert.Equal(15, PlayerPrefs.GetInt("coins"));
 	}
 
 	[Fact]
@@ -334,5 +348,11 @@ public class GameTests
 		Assert.True(Bar().x < 0.005f);
 		Frames(1);
 		Assert.Equal(0, car.rigidbody.torque.z);
+
+		// The level loaded again starts with a full bar.
+		Engine.Clear();
+		car = Level.Simple();
+		Frames(1);
+		Assert.Equal(-3000, car.rigidbody.torque.z);
 	}
 }
