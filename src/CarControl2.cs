@@ -28,9 +28,9 @@ public class CarControl2 : MonoBehaviour
 	public static float h;
 	public Vector2 force;
 
-	private Vector3 trigfunction;
+	private Vector3 right_axis;
 
-	private float strpos = 0.12f;
+	private float fuel_width = 0.12f;
 
 	public static int cuestr;
 	public static int coincounter;
@@ -135,12 +135,12 @@ public class CarControl2 : MonoBehaviour
 	{
 		// The car's local right axis in world space. A negative x means the car has turned over or
 		// faces backwards. An x of exactly 0 leaves palat unchanged.
-		trigfunction = car.TransformDirection(Vector3.right);
-		force.Set (trigfunction.x, trigfunction.y);
+		right_axis = car.TransformDirection(Vector3.right);
+		force.Set (right_axis.x, right_axis.y);
 
-		if (trigfunction.x < 0)
+		if (right_axis.x < 0)
 			palat = true;
-		if (trigfunction.x > 0)
+		if (right_axis.x > 0)
 			palat = false;
 
 			Vector3 down = transform.TransformDirection (Vector3.up);
@@ -252,16 +252,16 @@ public class CarControl2 : MonoBehaviour
 		text = coincounter.ToString();
 		lvlcoins.text = text;
 
-		if (!(strpos < 0.001f) && isfuel == false)
+		if (!(fuel_width < 0.001f) && isfuel == false)
 		{
 			vel = speed;
 			if (!(vel <= 0)) {
 
 				// Fuel drains in proportion to speed. At speed 20 it loses 0.0001 per frame, so a
 				// full 0.12 bar lasts about 1200 frames.
-				strpos -= 0.000005f * vel;
+				fuel_width -= 0.000005f * vel;
 				cuestr--;
-				guibar.transform.localScale = new Vector3 (strpos, 0.04f, 0);
+				guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
 				// The bar moves by half the width it lost, so one edge stays put while it shrinks.
 				float dis = guibar.transform.position.x - ( 0.0000025f * vel );
 				Vector3 t0 = guibar.transform.position;
@@ -270,9 +270,9 @@ public class CarControl2 : MonoBehaviour
 
 			}
         	else {
-				strpos -= 0.000005f * (-vel);
+				fuel_width -= 0.000005f * (-vel);
 				cuestr--;
-				guibar.transform.localScale = new Vector3 (strpos, 0.04f, 0);
+				guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
 				float dis1 = guibar.transform.position.x - ( 0.0000025f * (-vel) );
 				Vector3 t1 = guibar.transform.position;
 				t1.x = dis1;
@@ -284,8 +284,8 @@ public class CarControl2 : MonoBehaviour
 
 			// A fuel pickup restores the full width and position for one frame, then clears the
 			// flag.
-			strpos = 0.12f;
-			guibar.transform.localScale = new Vector3 (strpos, 0.04f, 0);
+			fuel_width = 0.12f;
+			guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
 			float dis2 = 0.12f;
 			Vector3 t2 = guibar.transform.position;
 			t2.x = dis2;

@@ -19,7 +19,7 @@ public class CarControlScript : MonoBehaviour
 	/// <summary>
 	/// The fuel bar's width, full again for each run.
 	/// </summary>
-	private float strpos = 0.12f;
+	private float fuel_width = 0.12f;
 
 	public static int cuestr;
 
@@ -27,7 +27,7 @@ public class CarControlScript : MonoBehaviour
 	private string text;
 	public static int dst;
 
-	private Vector3 trigfunction;
+	private Vector3 right_axis;
 
 	public bool palat;
 
@@ -57,13 +57,13 @@ public class CarControlScript : MonoBehaviour
 				text = dst.ToString();
 				distance.text = "Distance : "+text;
 
-		if (!(strpos < 0.005f) && palat == false) {
+		if (!(fuel_width < 0.005f) && palat == false) {
 			if (!(speed <= 0)) {
 
 				// Drains 0.000008 per unit of speed each frame. At speed 10 that is 0.00008.
-				strpos -= 0.000008f * speed;
+				fuel_width -= 0.000008f * speed;
 				cuestr--;
-				guibar.transform.localScale = new Vector3 (strpos, 0.0408f, 0);
+				guibar.transform.localScale = new Vector3 (fuel_width, 0.0408f, 0);
 				float dis = guibar.transform.position.x - ( 0.000004f * speed );
 				Vector3 t0 = guibar.transform.position;
 				t0.x = dis;
@@ -71,9 +71,9 @@ public class CarControlScript : MonoBehaviour
 
 			}
         	else {
-				strpos -= 0.000008f * (-speed);
+				fuel_width -= 0.000008f * (-speed);
 				cuestr--;
-				guibar.transform.localScale = new Vector3 (strpos, 0.0408f, 0);
+				guibar.transform.localScale = new Vector3 (fuel_width, 0.0408f, 0);
 				float dis1 = guibar.transform.position.x - ( 0.000004f * (-speed) );
 				Vector3 t1 = guibar.transform.position;
 				t1.x = dis1;
@@ -87,17 +87,17 @@ public class CarControlScript : MonoBehaviour
 
 public void FixedUpdate()
 {
-trigfunction = car.TransformDirection(Vector3.right);
-force.Set (trigfunction.x, trigfunction.y);
-Debug.Log("trigfunction :"+trigfunction.x);
+right_axis = car.TransformDirection(Vector3.right);
+force.Set (right_axis.x, right_axis.y);
+Debug.Log("right_axis :"+right_axis.x);
 
-if (trigfunction.x < 0)
+if (right_axis.x < 0)
 			palat = true;
-if (trigfunction.x > 0)
+if (right_axis.x > 0)
 			palat = false;
 
  // Drive and tilt only work while the car is upright and the bar is at least 0.005.
- if (palat == false && strpos >= 0.005f) {
+ if (palat == false && fuel_width >= 0.005f) {
 
 		h = Input.GetAxisRaw ("Horizontal");
 		JointMotor bike = LeftWheel.hingeJoint.motor;
