@@ -209,25 +209,25 @@ public class CarControl2 : MonoBehaviour
 				speed = 0;
 			}
 
-				JointMotor bike = LeftWheel.hingeJoint.motor;
+				JointMotor motor = LeftWheel.hingeJoint.motor;
 				// The motor is read back from the left joint each step, so its force grows by 0.5 a
 				// step up to 30.
-				if (bike.force < 30)
-					bike.force += 0.5f;
-				bike.freeSpin = false;
+				if (motor.force < 30)
+					motor.force += 0.5f;
+				motor.freeSpin = false;
 
 				if (vel < 3)
 					vel += vel * Time.deltaTime;
 
 				// At h = 2.5 the target is -2500. The sign is negated to turn the wheels forward
 				// about their hinge axis.
-				bike.targetVelocity = -h * 1000;
+				motor.targetVelocity = -h * 1000;
 				// With no input the motor is off, so the wheels roll freely.
 				LeftWheel.hingeJoint.useMotor = (h == 0) ? false : true;
-				LeftWheel.hingeJoint.motor = bike;
+				LeftWheel.hingeJoint.motor = motor;
 
 				RightWheel.hingeJoint.useMotor = (h == 0) ? false : true;
-				RightWheel.hingeJoint.motor = bike;
+				RightWheel.hingeJoint.motor = motor;
 
 				// Throttle also tilts the body: forward pitches one way, reverse the other.
 				rigidbody.AddRelativeTorque (0, 0, -h * 1000);

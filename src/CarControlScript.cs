@@ -100,17 +100,17 @@ if (right_axis.x > 0)
  if (palat == false && fuel_width >= 0.005f) {
 
 		h = Input.GetAxisRaw ("Horizontal");
-		JointMotor bike = LeftWheel.hingeJoint.motor;
+		JointMotor motor = LeftWheel.hingeJoint.motor;
 		// The motor force is 30 only while a key is held.
-		bike.force = (h == 0) ? 0 : 30;
-		bike.freeSpin = true;
+		motor.force = (h == 0) ? 0 : 30;
+		motor.freeSpin = true;
 
-		bike.targetVelocity = -h * 4000;
+		motor.targetVelocity = -h * 4000;
 		LeftWheel.hingeJoint.useMotor = (h == 0) ? false : true;
-		LeftWheel.hingeJoint.motor = bike;
+		LeftWheel.hingeJoint.motor = motor;
 
 		RightWheel.hingeJoint.useMotor = (h == 0) ? false : true;
-		RightWheel.hingeJoint.motor = bike;
+		RightWheel.hingeJoint.motor = motor;
 
 
 		rigidbody.AddRelativeTorque (0, 0, - h * 3000);
