@@ -263,20 +263,18 @@ public class CarControl2 : MonoBehaviour
 				cuestr--;
 				guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
 				// The bar moves by half the width it lost, so one edge stays put while it shrinks.
-				float dis = guibar.transform.position.x - ( 0.0000025f * vel );
-				Vector3 t0 = guibar.transform.position;
-				t0.x = dis;
-				guibar.transform.position = t0;
+				Vector3 bar_position = guibar.transform.position;
+				bar_position.x -= 0.0000025f * vel;
+				guibar.transform.position = bar_position;
 
 			}
         	else {
 				fuel_width -= 0.000005f * (-vel);
 				cuestr--;
 				guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
-				float dis1 = guibar.transform.position.x - ( 0.0000025f * (-vel) );
-				Vector3 t1 = guibar.transform.position;
-				t1.x = dis1;
-				guibar.transform.position = t1;
+				Vector3 bar_position = guibar.transform.position;
+				bar_position.x -= 0.0000025f * (-vel);
+				guibar.transform.position = bar_position;
 				}
 		}
 		else if (isfuel == true )
@@ -286,10 +284,9 @@ public class CarControl2 : MonoBehaviour
 			// flag.
 			fuel_width = 0.12f;
 			guibar.transform.localScale = new Vector3 (fuel_width, 0.04f, 0);
-			float dis2 = 0.12f;
-			Vector3 t2 = guibar.transform.position;
-			t2.x = dis2;
-			guibar.transform.position = t2;
+			Vector3 bar_position = guibar.transform.position;
+			bar_position.x = 0.12f;
+			guibar.transform.position = bar_position;
 			isfuel = false;
 		}
 
@@ -298,10 +295,9 @@ public class CarControl2 : MonoBehaviour
    public void LateUpdate()
    {
    // Runs after movement, so the camera trails the car's final position, kept 5 units ahead on x.
-   float t2 = transform.position.x + 5;
-   		Vector3 t = ccamera.transform.position;
-   		t.x = t2;
-   		ccamera.transform.position = t;
+   		Vector3 camera_position = ccamera.transform.position;
+   		camera_position.x = transform.position.x + 5;
+   		ccamera.transform.position = camera_position;
 
    }
 

@@ -64,20 +64,18 @@ public class CarControlScript : MonoBehaviour
 				fuel_width -= 0.000008f * speed;
 				cuestr--;
 				guibar.transform.localScale = new Vector3 (fuel_width, 0.0408f, 0);
-				float dis = guibar.transform.position.x - ( 0.000004f * speed );
-				Vector3 t0 = guibar.transform.position;
-				t0.x = dis;
-				guibar.transform.position = t0;
+				Vector3 bar_position = guibar.transform.position;
+				bar_position.x -= 0.000004f * speed;
+				guibar.transform.position = bar_position;
 
 			}
         	else {
 				fuel_width -= 0.000008f * (-speed);
 				cuestr--;
 				guibar.transform.localScale = new Vector3 (fuel_width, 0.0408f, 0);
-				float dis1 = guibar.transform.position.x - ( 0.000004f * (-speed) );
-				Vector3 t1 = guibar.transform.position;
-				t1.x = dis1;
-				guibar.transform.position = t1;
+				Vector3 bar_position = guibar.transform.position;
+				bar_position.x -= 0.000004f * (-speed);
+				guibar.transform.position = bar_position;
 				}
 
 		}
